@@ -1,0 +1,34 @@
+using LORRONO.Client.Services;
+using System;
+using System.Windows.Forms;
+using Log = LORRONO.Client.Services.LogService;
+
+namespace LORRONO.Client
+{
+    static class Program
+    {
+        /// <summary>
+        /// O ponto de entrada principal para o aplicativo.
+        /// </summary>
+        [STAThread]
+        static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+
+            // DoEvents lets the splash screen paint before the sleeps block the UI thread for
+            // three seconds in total.
+            FrmSplahScreen splashScrn = new FrmSplahScreen();
+            splashScrn.Show();
+            Application.DoEvents();
+            System.Threading.Thread.Sleep(1000);
+            System.Threading.Thread.Sleep(1000);
+            System.Threading.Thread.Sleep(1000);
+            splashScrn.Dispose();
+
+            Application.SetHighDpiMode(HighDpiMode.SystemAware);
+            Application.EnableVisualStyles();
+            Application.Run(new MainForm());
+        }
+    }
+}

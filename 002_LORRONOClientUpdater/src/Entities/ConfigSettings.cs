@@ -1,0 +1,33 @@
+using Newtonsoft.Json;
+using System.IO;
+using System.Windows.Forms;
+
+namespace LORRONO.Client.Updater.Entities
+{
+    public class ConfigSettings
+    {
+        /// <summary>
+        /// The file sits two levels above the program folder: for a program folder A\B\C this reads
+        /// A\Config\config.ini, despite the .ini name holding JSON.
+        /// </summary>
+        private readonly string _configFile = Directory.GetParent(Directory.GetParent(Application.StartupPath).FullName).FullName + "\\Config\\" + "config.ini";
+        public string Key { get; set; }
+        public ConfigSettings GetSettings()
+        {
+            ConfigSettings batch = new ConfigSettings();
+
+            // A missing file is not an error; the caller gets an instance whose Key is null.
+            if (File.Exists(_configFile))
+            {
+                using StreamReader sr = new StreamReader(_configFile);
+                string json = sr.ReadToEnd();
+
+                // Returns null when the file content is the JSON literal null, so callers check
+                // the result as well as Key.
+                batch = JsonConvert.DeserializeObject<ConfigSettings>(json);
+            }
+
+            return batch;
+        }
+    }
+}
