@@ -44,7 +44,7 @@ namespace LORRONO.Client
             {
                 if (start == Config.StartEnum.UpdateVersion)
                 {
-                    string dirUpdate = Application.StartupPath + @"Updater";
+                    string dirUpdate = Path.Combine(Application.StartupPath, "Updater");
                     ProcessStartInfo startInfo = new ProcessStartInfo($"{dirUpdate}\\LORRONO.Client.Updater.exe");
                     startInfo.WindowStyle = ProcessWindowStyle.Maximized;
                     // A one-shot 10 ms timer starts the updater and exits from a thread-pool

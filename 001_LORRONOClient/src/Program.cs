@@ -26,7 +26,9 @@ namespace LORRONO.Client
             System.Threading.Thread.Sleep(1000);
             splashScrn.Dispose();
 
+#if NETCOREAPP3_0_OR_GREATER
             Application.SetHighDpiMode(HighDpiMode.SystemAware);
+#endif
             Application.EnableVisualStyles();
             Application.Run(new MainForm());
         }

@@ -1,4 +1,5 @@
 using Google.Apis.Auth.OAuth2;
+using Google.Api.Gax;
 using Google.Cloud.Storage.V1;
 using LORRONO.Client.Entities;
 using System;
@@ -33,7 +34,7 @@ namespace LORRONO.Client.Repository
                 _googleCredencial = GoogleCredential.FromJson(credencialFile);
             }
 
-            _clientStorage = StorageClient.Create(_googleCredencial);
+            _clientStorage = new StorageClientBuilder { Credential = _googleCredencial, EmulatorDetection = EmulatorDetection.EmulatorOrProduction }.Build();
         }
 
         /// <summary>

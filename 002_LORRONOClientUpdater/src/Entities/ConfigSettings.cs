@@ -7,10 +7,10 @@ namespace LORRONO.Client.Updater.Entities
     public class ConfigSettings
     {
         /// <summary>
-        /// The file sits two levels above the program folder: for a program folder A\B\C this reads
-        /// A\Config\config.ini, despite the .ini name holding JSON.
+        /// The file sits in the client's folder, the parent of the program folder: for a program
+        /// folder A\B\Updater this reads A\B\Config\config.ini, despite the .ini name holding JSON.
         /// </summary>
-        private readonly string _configFile = Directory.GetParent(Directory.GetParent(Application.StartupPath).FullName).FullName + "\\Config\\" + "config.ini";
+        private readonly string _configFile = Directory.GetParent(Application.StartupPath).FullName + "\\Config\\" + "config.ini";
         public string Key { get; set; }
         public ConfigSettings GetSettings()
         {

@@ -67,7 +67,10 @@ namespace LORRONO.Client.Updater.Services
                     Config.ProjectUpdate = objConfig.ProjectUpdate;
                     Config.BucketUpdate = objConfig.BucketUpdate;
                     Config.JsonUpdate = objConfig.JsonUpdate;
-                    Config.UpdateFolder = Directory.GetParent(Directory.GetParent(System.Windows.Forms.Application.StartupPath).FullName).FullName;
+                    Config.Notification = objConfig.Notification;
+                    Config.Groupstelegram = objConfig.Groupstelegram;
+                    Config.ClientName = objConfig.ClientName;
+                    Config.UpdateFolder = Directory.GetParent(System.Windows.Forms.Application.StartupPath).FullName;
                     if (!string.IsNullOrEmpty(Config.ProjectUpdate) && !string.IsNullOrEmpty(Config.BucketUpdate) && !string.IsNullOrEmpty(Config.JsonUpdate))
                     {
                         Config.StatusConfig = true;

@@ -79,7 +79,7 @@ namespace LORRONO.Client.Updater.Services
                 
                 var arquivo = nomeDoArquivo;
                 if (string.IsNullOrEmpty(nomeDoArquivo))
-                    arquivo = googleStorageCon.ListFromGoogleStorage("download/").ToList()[1].FileName;
+                    arquivo = googleStorageCon.ListFromGoogleStorage("download/").First().FileName;
 
                 using (var stream = new MemoryStream())
                 {
@@ -158,6 +158,9 @@ namespace LORRONO.Client.Updater.Services
             try
             {
                 var googleStorageCon = new GoogleStorage();
+                googleStorageCon.Connection(Config.Bucket, Config.ServiceAccount);
+
+                googleStorageCon.DeleteFromGoogleStorage(nomeDoArquivo).Wait();
             }
             catch (GoogleApiException g)
             {
