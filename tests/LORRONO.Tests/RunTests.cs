@@ -42,7 +42,7 @@ namespace LORRONO.Tests
 
         private static bool Window(string title)
         {
-            var xdotool = Process.Start(new ProcessStartInfo("xdotool", $"search --name \"^{title}\"") { UseShellExecute = false, RedirectStandardOutput = true });
+            var xdotool = Process.Start(new ProcessStartInfo("xdotool", $"search --onlyvisible --name \"^{title}\"") { UseShellExecute = false, RedirectStandardOutput = true });
             xdotool.StandardOutput.ReadToEnd();
             xdotool.WaitForExit();
             return xdotool.ExitCode == 0;
@@ -65,7 +65,7 @@ namespace LORRONO.Tests
             Assert.True(WaitFor(() => Window("LORRONO.Client")));
             Assert.False(Window("Nclient v1.0.0.0"));
             Assert.True(WaitFor(() => Window("Nclient v1.0.0.0")));
-            Assert.False(Window("LORRONO.Client"));
+            Assert.True(WaitFor(() => !Window("LORRONO.Client")));
         }
 
         [Fact]
