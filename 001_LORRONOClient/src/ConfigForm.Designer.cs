@@ -54,7 +54,7 @@ namespace LORRONO.Client
             // 
             this.btnUpload.Location = new System.Drawing.Point(348, 31);
             this.btnUpload.Name = "btnUpload";
-            this.btnUpload.Size = new System.Drawing.Size(40, 25);
+            this.btnUpload.Size = new System.Drawing.Size(40, 27);
             this.btnUpload.TabIndex = 2;
             this.btnUpload.Text = "...";
             this.btnUpload.UseVisualStyleBackColor = true;
@@ -80,7 +80,7 @@ namespace LORRONO.Client
             // 
             this.btnBackup.Location = new System.Drawing.Point(348, 83);
             this.btnBackup.Name = "btnBackup";
-            this.btnBackup.Size = new System.Drawing.Size(40, 25);
+            this.btnBackup.Size = new System.Drawing.Size(40, 27);
             this.btnBackup.TabIndex = 5;
             this.btnBackup.Text = "...";
             this.btnBackup.UseVisualStyleBackColor = true;
@@ -106,7 +106,7 @@ namespace LORRONO.Client
             // 
             this.btnDownload.Location = new System.Drawing.Point(348, 135);
             this.btnDownload.Name = "btnDownload";
-            this.btnDownload.Size = new System.Drawing.Size(40, 25);
+            this.btnDownload.Size = new System.Drawing.Size(40, 27);
             this.btnDownload.TabIndex = 8;
             this.btnDownload.Text = "...";
             this.btnDownload.UseVisualStyleBackColor = true;
@@ -160,7 +160,7 @@ namespace LORRONO.Client
             // 
             this.btnSalvar.Location = new System.Drawing.Point(283, 254);
             this.btnSalvar.Name = "btnSalvar";
-            this.btnSalvar.Size = new System.Drawing.Size(105, 23);
+            this.btnSalvar.Size = new System.Drawing.Size(105, 27);
             this.btnSalvar.TabIndex = 14;
             this.btnSalvar.Text = "Salvar";
             this.btnSalvar.UseVisualStyleBackColor = true;

@@ -40,7 +40,7 @@ namespace LORRONO.Client
             // 
             this.btnSalvar.Location = new System.Drawing.Point(283, 70);
             this.btnSalvar.Name = "btnSalvar";
-            this.btnSalvar.Size = new System.Drawing.Size(105, 23);
+            this.btnSalvar.Size = new System.Drawing.Size(105, 27);
             this.btnSalvar.TabIndex = 2;
             this.btnSalvar.Text = "Salvar";
             this.btnSalvar.UseVisualStyleBackColor = true;
