@@ -11,7 +11,8 @@ namespace LORRONO.Client.Updater
     {
         /// <summary>
         /// Downloads every object under client/ of the update bucket into the client's folder,
-        /// then starts the client again. Nothing is downloaded when the check fails.
+        /// then starts the client again. Nothing is downloaded when the check fails, and the
+        /// client is not started again when the download fails (it would start the update again).
         /// </summary>
         [STAThread]
         static void Main()
@@ -48,6 +49,7 @@ namespace LORRONO.Client.Updater
                 LogService.Log("[Error Updater]", ex.ToString());
                 new NotificationService().Send("", "[Error Updater]", ex.ToString());
                 MessageBox.Show("Erro ao atualizar o LORRONO.Client, se o problema persistir entre em contato com a LORRONO!", "Atenção", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
             }
 
             Process.Start(Path.Combine(Config.UpdateFolder, "LORRONO.Client.exe"));
