@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -48,24 +47,14 @@ namespace LORRONO.Tests
             return xdotool.ExitCode == 0;
         }
 
-        private static bool WaitFor(Func<bool> until, int seconds = 40)
-        {
-            var end = DateTime.Now.AddSeconds(seconds);
-            while (!until() && DateTime.Now < end)
-            {
-                Thread.Sleep(200);
-            }
-            return until();
-        }
-
         [Fact]
         public void C1_Start_ShowsTheSplash_ThenTheMainWindow()
         {
             Start("LORRONO.Client.exe", "chave-demo");
-            Assert.True(WaitFor(() => Window("LORRONO.Client")));
+            Assert.True(Ui.Pump(() => Window("LORRONO.Client"), 40));
             Assert.False(Window("Nclient v1.0.0.0"));
-            Assert.True(WaitFor(() => Window("Nclient v1.0.0.0")));
-            Assert.True(WaitFor(() => !Window("LORRONO.Client")));
+            Assert.True(Ui.Pump(() => Window("Nclient v1.0.0.0"), 40));
+            Assert.True(Ui.Pump(() => !Window("LORRONO.Client"), 40));
         }
 
         [Fact]
@@ -74,7 +63,7 @@ namespace LORRONO.Tests
             var config = Path.Combine(_dir, "LORRONO.Client.exe.config");
             File.WriteAllText(config, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(config), "value=\"http[^\"]*\"", "value=\"http://127.0.0.1:9/\""));
             Start("LORRONO.Client.exe", "chave-demo");
-            Assert.True(WaitFor(() => Window("Aten")));
+            Assert.True(Ui.Pump(() => Window("Aten"), 40));
         }
 
         [Fact]
@@ -82,11 +71,11 @@ namespace LORRONO.Tests
         {
             var client = Start("LORRONO.Client.exe", "chave-nova-versao");
 
-            Assert.True(WaitFor(() => Stub.Log(_dir).Contains("Atualizado: client/sub/outro.txt")), Stub.Log(_dir));
+            Assert.True(Ui.Pump(() => Stub.Log(_dir).Contains("Atualizado: client/sub/outro.txt"), 40), Stub.Log(_dir));
             Assert.Equal("conteúdo de client/novo.txt", File.ReadAllText(Path.Combine(_dir, "novo.txt")));
             Assert.Equal("conteúdo de client/sub/outro.txt", File.ReadAllText(Path.Combine(_dir, "sub", "outro.txt")));
             Assert.True(client.WaitForExit(20000));
-            Assert.True(WaitFor(() => Stub.ProcessesIn(Path.Combine(_dir, "LORRONO.Client.exe")).Any()));
+            Assert.True(Ui.Pump(() => Stub.ProcessesIn(Path.Combine(_dir, "LORRONO.Client.exe")).Any(), 40));
         }
 
         [Theory]
@@ -96,8 +85,8 @@ namespace LORRONO.Tests
         {
             Start(Path.Combine("Updater", "LORRONO.Client.Updater.exe"), key);
 
-            Assert.True(WaitFor(() => Stub.Log(_dir).Contains(message)), Stub.Log(_dir));
-            Assert.True(WaitFor(() => Window("Aten")));
+            Assert.True(Ui.Pump(() => Stub.Log(_dir).Contains(message), 40), Stub.Log(_dir));
+            Assert.True(Ui.Pump(() => Window("Aten"), 40));
             Assert.False(File.Exists(Path.Combine(_dir, "novo.txt")));
         }
 
@@ -107,7 +96,7 @@ namespace LORRONO.Tests
             var notifications = Stub.Record("notifications.txt").Length;
             Start(Path.Combine("Updater", "LORRONO.Client.Updater.exe"), "chave-sem-bucket");
 
-            Assert.True(WaitFor(() => Stub.Record("notifications.txt").Substring(notifications).Contains("\"title\":\"[Error Updater]\"")));
+            Assert.True(Ui.Pump(() => Stub.Record("notifications.txt").Substring(notifications).Contains("\"title\":\"[Error Updater]\""), 40));
             Assert.Contains("Log [Error Updater]", Stub.Log(_dir));
             Assert.Contains("\"author\":\"Cliente Demo\"", Stub.Record("notifications.txt").Substring(notifications));
         }
