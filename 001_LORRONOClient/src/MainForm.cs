@@ -28,6 +28,7 @@ namespace LORRONO.Client
             {
                 MessageBox.Show("LORRONO.Client já está sendo executado!", "Atenção", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 Close();
+                return;
             }
             InitializeComponent();
             this.ValidateConfig();
@@ -167,14 +168,22 @@ namespace LORRONO.Client
                     listBoxUpload.Items.Clear();
                 }
                 listBoxUpload.Items.Add("-------------------------------------------------------------------------------------");
-                listBoxUpload.Items.Add($"{DateTime.Now.ToString("dd/MM/yyyy hh:mm:ss")} - Será realizado o upload de '{UploadService.Files.Count}' arquivos!");
+                listBoxUpload.Items.Add($"{DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss")} - Será realizado o upload de '{UploadService.Files.Count}' arquivos!");
                 listBoxUpload.TopIndex = listBoxUpload.Items.Count - 1;
             }));
             try
             {
-                while (UploadService.Files.Any())
+                while (true)
                 {
-                    UploadItem file = UploadService.Files[0];
+                    UploadItem file;
+                    lock (UploadService.Files)
+                    {
+                        if (!UploadService.Files.Any())
+                        {
+                            break;
+                        }
+                        file = UploadService.Files[0];
+                    }
                     if (File.Exists(file.Path))
                     {
                         long lenPrevious = -1;
@@ -213,10 +222,13 @@ namespace LORRONO.Client
 
                     // The item is dequeued only after its upload and move succeed. If one throws,
                     // it stays at index 0 and the next run tries it again first.
-                    UploadService.Files.Remove(file);
+                    lock (UploadService.Files)
+                    {
+                        UploadService.Files.Remove(file);
+                    }
                     Invoke((MethodInvoker)(() =>
                     {
-                        string msg = DateTime.Now.ToString("dd/MM/yyyy hh:mm:ss") + " - Enviado: " + file.Name;
+                        string msg = DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss") + " - Enviado: " + file.Name;
                         listBoxUpload.Items.Add(msg);
                         listBoxUpload.TopIndex = listBoxUpload.Items.Count - 1;
                         LogService.Log("Upload Files", msg);
@@ -227,29 +239,38 @@ namespace LORRONO.Client
             {
                 LogService.Log("[Error Upload Files]", ex.ToString(), isLogServer: true);
                 new NotificationService().Send("", "Upload Files", ex.ToString());
-                listBoxUpload.Items.Add("Atenção");
-                listBoxUpload.Items.Add("Erro ao enviar os arquivos, se o problema persistir entre em contato com a LORRONO!");
-                listBoxUpload.TopIndex = listBoxUpload.Items.Count - 1;            
+                Invoke((MethodInvoker)(() =>
+                {
+                    listBoxUpload.Items.Add("Atenção");
+                    listBoxUpload.Items.Add("Erro ao enviar os arquivos, se o problema persistir entre em contato com a LORRONO!");
+                    listBoxUpload.TopIndex = listBoxUpload.Items.Count - 1;
+                }));
             }
         }
 
         /// <summary>
         /// SynchronizingObject is set to this form, so the handler runs on the UI thread while
-        /// UploadFiles reads the same list from its worker thread.
+        /// UploadFiles reads the same list from its worker thread, both under a lock on the list.
         /// </summary>
         private void FileUpload_Created(object sender, FileSystemEventArgs e)
         {
-            UploadService.Files.Add(new UploadItem()
+            lock (UploadService.Files)
             {
-                Name = e.Name,
-                Path = e.FullPath
-            });
+                UploadService.Files.Add(new UploadItem()
+                {
+                    Name = e.Name,
+                    Path = e.FullPath
+                });
+            }
         }
 
         private void BtnClear_Click(object sender, EventArgs e)
         {
             timerUpload.Stop();
-            UploadService.Files.Clear();
+            lock (UploadService.Files)
+            {
+                UploadService.Files.Clear();
+            }
             UploadService.GetAllUploadFiles();
             timerUpload.Start();
 
@@ -308,7 +329,7 @@ namespace LORRONO.Client
                     {                       
                         listBoxDownload.Items.Clear();
                         listBoxDownload.Items.Add("-------------------------------------------------------------------------------------");                        
-                        listBoxDownload.Items.Add($"{DateTime.Now.ToString("dd/MM/yyyy hh:mm:ss")} - Será realizado o download de '{Config.MaxResult}' arquivos!");
+                        listBoxDownload.Items.Add($"{DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss")} - Será realizado o download de '{Config.MaxResult}' arquivos!");
                         listBoxDownload.TopIndex = listBoxDownload.Items.Count - 1;
                     }));
                 }
@@ -321,7 +342,7 @@ namespace LORRONO.Client
                             listBoxDownload.Items.Clear();
                         }
                         listBoxDownload.Items.Add("-------------------------------------------------------------------------------------");
-                        listBoxDownload.Items.Add($"{DateTime.Now.ToString("dd/MM/yyyy hh:mm:ss")} - Será realizado o download de '{listFiles.Count}' arquivos!");
+                        listBoxDownload.Items.Add($"{DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss")} - Será realizado o download de '{listFiles.Count}' arquivos!");
                         listBoxDownload.TopIndex = listBoxDownload.Items.Count - 1;
                     }));
                 }
@@ -345,10 +366,10 @@ namespace LORRONO.Client
                     // The object is renamed from download to backup only after the local file has
                     // been written. A failed download therefore leaves it in place for a later
                     // run.
-                    transferService.RenameInStorage(file.FileName, file.FileName.Replace("download", "backup"));
+                    transferService.RenameInStorage(file.FileName, "backup" + file.FileName.Substring("download".Length));
                     Invoke((MethodInvoker)(() =>
                     {
-                        string msg = DateTime.Now.ToString("dd/MM/yyyy hh:mm:ss") + " - Recebido: " + file.FileName.Replace("download/", "");
+                        string msg = DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss") + " - Recebido: " + file.FileName.Replace("download/", "");
                         listBoxDownload.Items.Add(msg);
                         listBoxDownload.TopIndex = listBoxDownload.Items.Count - 1;
                         LogService.Log("Download Files", msg);
@@ -359,10 +380,13 @@ namespace LORRONO.Client
             {
                 LogService.Log("[Error Download Files]", ex.ToString(), isLogServer: true);
                 new NotificationService().Send("", "[Error Download Files]", ex.ToString());
-                listBoxDownload.Items.Add("-------------------------------------------------------------------------------------");
-                listBoxDownload.Items.Add("Atenção");
-                listBoxDownload.Items.Add("Erro ao receber os arquivos, se o problema persistir entre em contato com a LORRONO!");
-                listBoxDownload.TopIndex = listBoxDownload.Items.Count - 1;
+                Invoke((MethodInvoker)(() =>
+                {
+                    listBoxDownload.Items.Add("-------------------------------------------------------------------------------------");
+                    listBoxDownload.Items.Add("Atenção");
+                    listBoxDownload.Items.Add("Erro ao receber os arquivos, se o problema persistir entre em contato com a LORRONO!");
+                    listBoxDownload.TopIndex = listBoxDownload.Items.Count - 1;
+                }));
             }
         }
 

@@ -30,7 +30,12 @@ namespace LORRONO.Client
             Application.SetHighDpiMode(HighDpiMode.SystemAware);
 #endif
             Application.EnableVisualStyles();
-            Application.Run(new MainForm());
+            // MainForm closes itself in its constructor when another instance is running.
+            MainForm mainForm = new MainForm();
+            if (!mainForm.IsDisposed)
+            {
+                Application.Run(mainForm);
+            }
         }
     }
 }

@@ -223,13 +223,32 @@ namespace LORRONO.Tests
             Assert.Contains("Arquivo ignorado, caminho fora da pasta de download: download/..\\fora.txt", log);
         }
 
+        /// <summary>One run of a worker method on a thread of its own, with cross-thread checks on.</summary>
+        private Exception OnWorkerThread(string method)
+        {
+            Exception error = null;
+            var thread = new Thread(() =>
+            {
+                try { Ui.Call(_form, method); } catch (Exception e) { error = e; }
+            });
+            Control.CheckForIllegalCrossThreadCalls = true;
+            thread.Start();
+            Ui.Pump(() => !thread.IsAlive);
+            Control.CheckForIllegalCrossThreadCalls = false;
+            return error;
+        }
+
         [Fact]
-        public void C6_C10_UnknownBucket_ShowsTheError_LogsIt_AndNotifies()
+        public void C5_C6_C10_UnknownBucket_ShowsTheErrors_LogsThem_AndNotifies()
         {
             WriteConfig("chave-sem-bucket");
             Open();
-            DownloadTick();
+            File.WriteAllText(Path.Combine(_up, "a.txt"), "a");
+            UploadService.GetAllUploadFiles();
+            Assert.Null(OnWorkerThread("UploadFiles"));
+            Assert.Null(OnWorkerThread("DownloadFiles"));
 
+            Assert.Contains("Erro ao enviar os arquivos, se o problema persistir entre em contato com a LORRONO!", List("listBoxUpload"));
             Assert.Contains("Erro ao receber os arquivos, se o problema persistir entre em contato com a LORRONO!", List("listBoxDownload"));
             var log = Stub.Log(Application.StartupPath);
             Assert.Contains("Log [Error Download Files]", log);

@@ -58,6 +58,20 @@ namespace LORRONO.Tests
         }
 
         [Fact]
+        public void C1_OtherInstanceRunning_WarnsAndEnds()
+        {
+            File.Copy("/bin/sleep", Path.Combine(_dir, "LORRONO.Client"));
+            Process.Start(new ProcessStartInfo(Path.Combine(_dir, "LORRONO.Client"), "120") { UseShellExecute = false });
+            var client = Start("LORRONO.Client.exe", "chave-demo");
+            Assert.True(Ui.Pump(() => Window("Aten"), 40));
+            Process.Start("xdotool", "search --onlyvisible --name ^Aten windowactivate --sync key --window %1 Return").WaitForExit();
+
+            Assert.True(client.WaitForExit(20000));
+            Assert.Equal(0, client.ExitCode);
+            Assert.False(Window("Nclient v1.0.0.0"));
+        }
+
+        [Fact]
         public void C2_ApiDown_ShowsTheWarning()
         {
             var config = Path.Combine(_dir, "LORRONO.Client.exe.config");

@@ -29,8 +29,8 @@ namespace LORRONO.Tests
             Assert.Equal("memória", File.ReadAllText(Path.Combine(demo, "upload", "m.txt")));
             Assert.Equal("arquivo", File.ReadAllText(Path.Combine(demo, "upload", "sub", "f.txt")));
 
-            Assert.Equal("conteúdo de download/a.txt", Encoding.UTF8.GetString(ts.FromStorage(null).ToArray()));
-            Assert.Equal("conteúdo de download/b.txt", Encoding.UTF8.GetString(ts.FromStorage("download/b.txt").ToArray()));
+            Assert.Equal("conteúdo de download/a.txt", new StreamReader(ts.FromStorage(null)).ReadToEnd());
+            Assert.Equal("conteúdo de download/b.txt", new StreamReader(ts.FromStorage("download/b.txt")).ReadToEnd());
 
             Assert.Equal(new[] { "client/x.txt" }, ts.ListFromGoogleStorage().ConvertAll(o => o.FileName));
             ts.FromStorageToFile("client/x.txt", local);

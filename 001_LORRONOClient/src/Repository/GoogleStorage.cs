@@ -38,14 +38,13 @@ namespace LORRONO.Client.Repository
         }
 
         /// <summary>
-        /// Writes to Config.Bucket, not the bucket given to Connection. The object name defaults to
-        /// the local file name.
+        /// Writes to the bucket given to Connection. The object name defaults to the local file name.
         /// </summary>
         public void ToStorage(string filePath, string fileName = null)
         {
             using var fileStream = File.OpenRead(filePath);
             fileName ??= Path.GetFileName(filePath);
-            _clientStorage.UploadObject(Config.Bucket, fileName, "text/plain", fileStream);
+            _clientStorage.UploadObject(_bucketName, fileName, "text/plain", fileStream);
         }
 
         public async Task<string> DeleteFromGoogleStorage(string objectName)
@@ -61,12 +60,11 @@ namespace LORRONO.Client.Repository
         }
 
         /// <summary>
-        /// ListObjects matches by prefix, so an object whose name only starts with objectName also
-        /// counts as existing.
+        /// ListObjects matches by prefix, so only an object with exactly this name counts.
         /// </summary>
         public bool ExistsObject(string objectName)
         {
-            if (_clientStorage.ListObjects(_bucketName, objectName).Count() == 0)
+            if (_clientStorage.ListObjects(_bucketName, objectName).Count(o => o.Name == objectName) == 0)
             {
                 return false;
             }

@@ -50,6 +50,10 @@ namespace LORRONO.Client.Services
             {
                 response = webClient.UploadString(new Uri(urlAPI + "/index.php?route=api/v1/rest_client/getconfigclient&ApiKey=" + key), "POST");
             }
+            catch (UriFormatException)
+            {
+                return StartEnum.ErroApiURLInvalida;
+            }
             catch (WebException error)
             {
                 // Protocol errors other than 401 fall through to logging and notification, then

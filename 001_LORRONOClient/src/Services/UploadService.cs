@@ -14,19 +14,23 @@ namespace LORRONO.Client.Services
 
         /// <summary>
         /// Queues every file under the upload folder, subfolders too, that is not queued yet. Name
-        /// is relative to the folder, as the watcher's e.Name gives it.
+        /// is relative to the folder, as the watcher's e.Name gives it. The list is locked, as the
+        /// upload thread takes from it.
         /// </summary>
         public static void GetAllUploadFiles()
         {
-            foreach (var path in Directory.GetFiles(Config.UploadFolder, "*", SearchOption.AllDirectories))
+            lock (Files)
             {
-                if (!Files.Any(f => f.Path == path))
+                foreach (var path in Directory.GetFiles(Config.UploadFolder, "*", SearchOption.AllDirectories))
                 {
-                    Files.Add(new UploadItem()
+                    if (!Files.Any(f => f.Path == path))
                     {
-                        Name = path.Substring(Config.UploadFolder.Length).TrimStart('\\', '/'),
-                        Path = path
-                    });
+                        Files.Add(new UploadItem()
+                        {
+                            Name = path.Substring(Config.UploadFolder.Length).TrimStart('\\', '/'),
+                            Path = path
+                        });
+                    }
                 }
             }
         }

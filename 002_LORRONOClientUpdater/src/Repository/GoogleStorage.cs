@@ -38,7 +38,7 @@ namespace LORRONO.Client.Updater.Repository
             using (var fileStream = File.OpenRead(filePath))
             {
                 fileName = fileName ?? Path.GetFileName(filePath);
-                _clientStorage.UploadObject(Config.Bucket,
+                _clientStorage.UploadObject(_bucketName,
                                     fileName,
                                     "text/plain",
                                     fileStream);
@@ -70,7 +70,7 @@ namespace LORRONO.Client.Updater.Repository
 
         public bool ExistsObject(string objectName)
         {
-            var arquivo = _clientStorage.ListObjects(_bucketName, objectName).ToList();
+            var arquivo = _clientStorage.ListObjects(_bucketName, objectName).Where(o => o.Name == objectName).ToList();
             if (arquivo.Count() == 0)
             {
                 return false;

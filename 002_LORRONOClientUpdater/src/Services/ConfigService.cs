@@ -40,6 +40,10 @@ namespace LORRONO.Client.Updater.Services
             {
                 result = client.UploadString(new Uri(cdApi + "/index.php?route=api/v1/rest_client/getconfigupdateclient&ApiKey=" + key), "POST");
             }
+            catch (UriFormatException)
+            {
+                return StartEnum.ErroApiURLInvalida;
+            }
             catch (WebException ex)
             {
                 if (ex.Status == WebExceptionStatus.ProtocolError)

@@ -20,7 +20,7 @@ namespace LORRONO.Client.Updater.Services
 
                 var objetoArquivo = "upload/" + nomeDoArquivo;
                 
-                googleStorageCon.UploadFromGoogleStorage(objetoArquivo, "plain/text", file).Wait();
+                googleStorageCon.UploadFromGoogleStorage(objetoArquivo, "text/plain", file).Wait();
             }
             catch (GoogleApiException g)
             {
@@ -81,12 +81,11 @@ namespace LORRONO.Client.Updater.Services
                 if (string.IsNullOrEmpty(nomeDoArquivo))
                     arquivo = googleStorageCon.ListFromGoogleStorage("download/").First().FileName;
 
-                using (var stream = new MemoryStream())
-                {
-                    googleStorageCon.DownloadFromGoogleStorage(arquivo, stream).Wait();
+                var stream = new MemoryStream();
+                googleStorageCon.DownloadFromGoogleStorage(arquivo, stream).Wait();
+                stream.Position = 0;
 
-                    return stream;
-                }
+                return stream;
             }
             catch (GoogleApiException g)
             {
