@@ -37,10 +37,9 @@ namespace LORRONO.Client
         private void ValidateConfig()
         {
             _configSettings = _configSettings.GetSettings();
-            string Key = _configSettings.Key;
 
             ConfigService service = new ConfigService();
-            Config.StartEnum start = service.Start(Key);
+            Config.StartEnum start = service.Start(_configSettings.Key);
             if (start == Config.StartEnum.Ok || start == Config.StartEnum.UpdateVersion)
             {
                 if (start == Config.StartEnum.UpdateVersion)
@@ -443,11 +442,10 @@ namespace LORRONO.Client
         {
             ConfigService service = new ConfigService();
             _configSettings = _configSettings.GetSettings();
-            string Key = _configSettings.Key;
             // No ping is sent while no key has been saved.
-            if (Key != null)
+            if (_configSettings.Key != null)
             {
-                service.Ping(Key);
+                service.Ping(_configSettings.Key);
             }
         }
     }

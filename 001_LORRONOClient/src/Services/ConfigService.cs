@@ -89,7 +89,7 @@ namespace LORRONO.Client.Services
                 // the static Config keeps its earlier values.
                 if (!string.IsNullOrEmpty(config.Project) && !string.IsNullOrEmpty(config.Bucket) && !string.IsNullOrEmpty(config.ServiceAccount))
                 {
-                    var config_settings = new ConfigSettings().GetSettings();
+                    var configSettings = new ConfigSettings().GetSettings();
 
                     Config.Status = true;
                     Config.Project = config.Project;
@@ -99,14 +99,14 @@ namespace LORRONO.Client.Services
                     Config.Groupstelegram = config.Groupstelegram;
                     Config.ClientName = config.ClientName;
 
-                    Config.UploadFolder = config_settings.UploadFolder;
-                    Config.BackupFolder = config_settings.BackupFolder;
-                    Config.DownloadFolder = config_settings.DownloadFolder;
+                    Config.UploadFolder = configSettings.UploadFolder;
+                    Config.BackupFolder = configSettings.BackupFolder;
+                    Config.DownloadFolder = configSettings.DownloadFolder;
 
                     // Zero or negative local values fall back to defaults, e.g. MaxResult 0
                     // becomes 1000 and Timer 0 becomes 60.
-                    Config.MaxResult = config_settings.MaxResult > 0 ? Convert.ToInt32(config_settings.MaxResult) : 1000;
-                    Config.Timer = config_settings.Timer > 0 ? Convert.ToInt32(config_settings.Timer) : 60;                    
+                    Config.MaxResult = configSettings.MaxResult > 0 ? Convert.ToInt32(configSettings.MaxResult) : 1000;
+                    Config.Timer = configSettings.Timer > 0 ? Convert.ToInt32(configSettings.Timer) : 60;                    
 
                     // StatusConfig only ever goes true here, so a later call with a blank folder
                     // does not reset it.

@@ -14,7 +14,7 @@ namespace LORRONO.Client.Updater.Entities
         public string Key { get; set; }
         public ConfigSettings GetSettings()
         {
-            ConfigSettings batch = new ConfigSettings();
+            ConfigSettings settings = new ConfigSettings();
 
             // A missing file is not an error; the caller gets an instance whose Key is null.
             if (File.Exists(_configFile))
@@ -24,10 +24,10 @@ namespace LORRONO.Client.Updater.Entities
 
                 // Returns null when the file content is the JSON literal null, so callers check
                 // the result as well as Key.
-                batch = JsonConvert.DeserializeObject<ConfigSettings>(json);
+                settings = JsonConvert.DeserializeObject<ConfigSettings>(json);
             }
 
-            return batch;
+            return settings;
         }
     }
 }

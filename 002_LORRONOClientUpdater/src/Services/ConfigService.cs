@@ -29,16 +29,16 @@ namespace LORRONO.Client.Updater.Services
             client.Headers.Add("accept", "application/json");
 
             client.Encoding = Encoding.UTF8;
-            string cdApi = ConfigurationManager.AppSettings["API"];
+            string urlAPI = ConfigurationManager.AppSettings["API"];
 
-            StartEnum returnMessage = StartEnum.ErroStart;
+            StartEnum retornoStart = StartEnum.ErroStart;
 
             string result = null;
             if (string.IsNullOrEmpty(key))
                 return StartEnum.ErroChaveBranca;
             try
             {
-                result = client.UploadString(new Uri(cdApi + "/index.php?route=api/v1/rest_client/getconfigupdateclient&ApiKey=" + key), "POST");
+                result = client.UploadString(new Uri(urlAPI + "/index.php?route=api/v1/rest_client/getconfigupdateclient&ApiKey=" + key), "POST");
             }
             catch (UriFormatException)
             {
@@ -79,11 +79,11 @@ namespace LORRONO.Client.Updater.Services
                     {
                         Config.StatusConfig = true;
                     }
-                    returnMessage = StartEnum.Ok;
+                    retornoStart = StartEnum.Ok;
                 }
             }
 
-            return returnMessage;
+            return retornoStart;
         }
 
     }
