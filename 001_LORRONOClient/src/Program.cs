@@ -16,14 +16,12 @@ namespace LORRONO.Client
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
 
-            // DoEvents lets the splash screen paint before the sleeps block the UI thread for
-            // three seconds in total.
+            // DoEvents lets the splash screen paint before the sleep blocks the UI thread for
+            // three seconds.
             FrmSplahScreen splashScrn = new FrmSplahScreen();
             splashScrn.Show();
             Application.DoEvents();
-            System.Threading.Thread.Sleep(1000);
-            System.Threading.Thread.Sleep(1000);
-            System.Threading.Thread.Sleep(1000);
+            System.Threading.Thread.Sleep(3000);
             splashScrn.Dispose();
 
 #if NETCOREAPP3_0_OR_GREATER

@@ -9,7 +9,7 @@ namespace LORRONO.Client.Updater.Services
         {
             try
             {
-                string strPath = System.IO.Directory.GetParent(System.Windows.Forms.Application.StartupPath).FullName;
+                string strPath = Directory.GetParent(System.Windows.Forms.Application.StartupPath).FullName;
                 string strLogFile = @"Logs\" + DateTime.Now.ToString("yyyyMMdd") + ".txt";
                 string strLogFilePath = Path.Combine(strPath, strLogFile);
 

@@ -124,7 +124,7 @@ namespace LORRONO.Client.Updater.Services
                         File.Delete(pathDestino);
                     }
 
-                    FileStream file = new FileStream(pathDestino, FileMode.Create, System.IO.FileAccess.Write);
+                    FileStream file = new FileStream(pathDestino, FileMode.Create, FileAccess.Write);
                     stream.WriteTo(file);
                     file.Close();
                     stream.Close();
@@ -189,7 +189,7 @@ namespace LORRONO.Client.Updater.Services
                 var googleStorageCon = new GoogleStorage();
                 googleStorageCon.Connection(Config.BucketUpdate, Config.JsonUpdate);
 
-                return googleStorageCon.ListFromGoogleStorage("client/").ToList<StorageObjects>();
+                return googleStorageCon.ListFromGoogleStorage("client/").ToList();
 
             }
             catch (GoogleApiException g)
